@@ -33,7 +33,7 @@ public class Game
 
     public string Command(string line)
     {
-        var said = "";
+        var button = clicks.Keys.FirstOrDefault(b => b.gameObject.name == line && b.gameObject.activeInHierarchy && b.enabled && b.interactable);
         if (line.StartsWith("wait "))
         {
             var end = Time.time + float.Parse(line[5..], CultureInfo.InvariantCulture);
@@ -42,20 +42,16 @@ public class Game
                 Frame();
             }
         }
+        else if (button == null)
+        {
+            return line + " can't be tapped\n" + Screen();
+        }
         else
         {
-            var button = clicks.Keys.FirstOrDefault(b => b.gameObject.name == line && b.gameObject.activeInHierarchy && b.enabled && b.interactable);
-            if (button == null)
-            {
-                said = line + " can't be tapped\n";
-            }
-            else
-            {
-                clicks[button]();
-                Frame();
-            }
+            clicks[button]();
+            Frame();
         }
-        return said + Screen();
+        return Screen();
     }
 
     public string Screen()
