@@ -22,7 +22,7 @@ public class RandomExchange : MonoBehaviour
         }
         // The first swap happens at a random time between minTime and maxTime after the scene
         // loads.
-        nextActionTime = Random.Range(minTime, maxTime);
+        nextActionTime = Time.time + Random.Range(minTime, maxTime);
 
     }
 

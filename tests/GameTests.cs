@@ -118,6 +118,8 @@ public class GameTests
     [Fact]
     public void ButtonPairsSwapPlacesAtRandomTimes()
     {
-        AssertSwaps(Race("Race"), 1f, 3.5f);
+        var game = Play("wait 4", "Race", "Next1", "Ready1");
+        Assert.Contains("\nb1 (2.00, -5.00", game.Command("Ready2"));
+        AssertSwaps(game, 1f, 3.5f);
     }
 }
