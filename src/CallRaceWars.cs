@@ -18,9 +18,9 @@ public class CallRaceWars : MonoBehaviour
         Application.LoadLevel(levelName);
     }
 
-    public void SetMode(string mode1)
+    public void SetMode(string newMode)
     {
-        mode = mode1;
+        mode = newMode;
 
     }
 
