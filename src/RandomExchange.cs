@@ -31,7 +31,7 @@ public class RandomExchange : MonoBehaviour
     {
         if (Time.time > nextActionTime)
         {
-            Debug.Log("" + Time.time + "," + nextActionTime);
+            Debug.Log(Time.time + "," + nextActionTime);
 
             nextActionTime = Random.Range(minTime, maxTime);
             // Later swaps are scheduled relative to now, e.g. at 10 s with 2.5 the next is at
